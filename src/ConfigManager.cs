@@ -102,7 +102,8 @@ public partial class ConfigManager : MonoBehaviour
 
 				for (int i = 0; i < promoGroupConfig[curGroup].Count; i++)
 				{
-					if (exclude != null && exclude.ContainsString (promoGroupConfig[curGroup].GetKeyByIndex(i)))
+					// The forced-out pack stays a candidate here; it is dropped below unless it is the only one.
+					if (exclude != null && exclude.ContainsString (promoGroupConfig[curGroup].GetKeyByIndex(i)) && promoGroupConfig[curGroup].GetKeyByIndex(i) != forceExcludeItem)
 					{
 						continue;
 					}
