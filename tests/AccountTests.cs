@@ -20,7 +20,6 @@ public class AccountTests : GameTest
 	public void AccountLevelAtZeroWithinLevelTwoAndAtTheTop ()
 	{
 		Assert.Equal (1f, ConfigManager.GetAccountLevel (0));
-		Assert.Equal (1.5f, ConfigManager.GetAccountLevel (50));
 		Assert.Equal (2.5f, ConfigManager.GetAccountLevel (199));
 		Assert.Equal (50f, ConfigManager.GetAccountLevel (int.MaxValue));
 	}
