@@ -260,12 +260,12 @@ public partial class ConfigManager : MonoBehaviour
 
 	public void FixEvent_ftx2 ()
 	{
-		string dev = GameEvent.ftx2.ToString ();
+		string eventName = GameEvent.ftx2.ToString ();
 
 		// This restarts ftx2 only when it has run before but has no "next" key, which lets it join
 		// the repeat schedule.
-		if (DATA_GAMESAVE ["events"].ContainsKey (dev) && DATA_GAMESAVE ["events"] [dev] ["end"].ToLong () > 0 &&
-			!DATA_GAMESAVE ["events"] [dev].ContainsKey ("next"))
+		if (DATA_GAMESAVE ["events"].ContainsKey (eventName) && DATA_GAMESAVE ["events"] [eventName] ["end"].ToLong () > 0 &&
+			!DATA_GAMESAVE ["events"] [eventName].ContainsKey ("next"))
 		{
 			StartGameEvent (GameEvent.ftx2);
 		}
