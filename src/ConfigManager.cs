@@ -574,7 +574,7 @@ public partial class ConfigManager : MonoBehaviour
 			
 			for (int i  = 0; i < CONFIG_Game ["pushNotification"].Count; i++)
 			{
-				pushNotificationDays [i] = float.Parse((string)CONFIG_Game ["pushNotification"].GetKeyByIndex (i));
+				pushNotificationDays [i] = float.Parse(CONFIG_Game ["pushNotification"].GetKeyByIndex (i));
 			}
 		}
 
