@@ -747,8 +747,6 @@ public partial class ConfigManager : MonoBehaviour
 	
 	public static string GetExpFragDropId (HeroClass enemyClass, float enemyPR, float myPR, int systemIndex)
 	{
-		string rewardId = null;
-		
 		string nameClass = enemyClass.ToString ().ToLower ().ToUpperFirstLetter ();
 		
 		//dynamically changes the drop rates in between graph lines
@@ -802,9 +800,7 @@ public partial class ConfigManager : MonoBehaviour
 			}
 		}
 		
-		rewardId = weightNames [Utils.RollChance (weights)];
-		
-		return rewardId;
+		return weightNames [Utils.RollChance (weights)];
 	}
 
 	public static bool UseHeroExpFrag (string heroId, string fragId , int amount = 1, bool save = true)
