@@ -161,7 +161,7 @@ public partial class ConfigManager : MonoBehaviour
 
 	public static void AddExp (string heroId, float amount)
 	{
-		DATA_GAMESAVE ["bosses"] [heroId] ["exp"] = (double) (DATA_GAMESAVE ["bosses"] [heroId] ["exp"].ToFloat () + amount);
+		DATA_GAMESAVE ["bosses"] [heroId] ["exp"] = DATA_GAMESAVE ["bosses"] [heroId] ["exp"].ToFloat () + amount;
 	}
 
 	public static HeroClass GetHeroClass (string heroId)
